@@ -1,0 +1,11 @@
+using System;
+
+namespace AlraLio.BCP {
+    /// <summary>
+    /// Packet Type enum
+    /// </summary>
+    public enum EBCPPacketType {
+        SEND,
+        RECEIVE
+    }
+}
