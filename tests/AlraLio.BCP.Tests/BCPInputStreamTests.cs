@@ -41,6 +41,7 @@ namespace AlraLio.BCP.Tests {
 				Assert.Equal(payload, stream.ReadNextBCPPacket().GetPayload());
 				Assert.Null(stream.ReadNextBCPPacket());
 			}
+			Assert.False(data.CanRead);
 		}
 
 		[Theory]
