@@ -8,9 +8,9 @@ namespace AlraLio.BCP
 	public class BCPPacket : IBCPPacket
 	{
 		/// <summary>Start of packet byte</summary>
-		public const byte START_BYTE = (byte)0x7E;
+		public const byte START_BYTE = 0x7E;
 		/// <summary>End of packet byte</summary>
-		public const byte END_BYTE = (byte)0x7F;
+		public const byte END_BYTE = 0x7F;
 
 		private byte[] m_packet;
 		private byte[] m_payload;

@@ -48,7 +48,7 @@ namespace AlraLio.BCP.Utility {
 			
 			float fFloatInt = fValue / fBitWeight;
 			
-			if (fFloatInt > (float)UInt16.MaxValue) {
+			if (fFloatInt > UInt16.MaxValue) {
 				throw new ArgumentOutOfRangeException("fValue","Value generated is to large for resultant type");
 			}
 			
@@ -129,7 +129,7 @@ namespace AlraLio.BCP.Utility {
 		/// <returns>An unsigned integer</returns>
 		public static uint GetUInt(byte[] bytes) {
 			ByteCheck(bytes, 4);			
-			return (uint)(bytes[0] |
+			return (bytes[0] |
 				((uint)bytes[1] << 8) |
 				((uint)bytes[2] << 16) |
 				((uint)bytes[3] << 24));
@@ -195,7 +195,7 @@ namespace AlraLio.BCP.Utility {
 		public static unsafe float GetFloat(byte[] bytes) {
 			ByteCheck(bytes, 4);
 			
-			var UI = (uint)(bytes[0] |
+			var UI = (bytes[0] |
 				((uint)bytes[1] << 8) |
 				((uint)bytes[2] << 16) |
 				((uint)bytes[3] << 24));
@@ -257,7 +257,7 @@ namespace AlraLio.BCP.Utility {
 			// is used.
 			
 			int iPlaces = Convert.ToInt32(Math.Log10(1.0/dblBitWeight));
-			return (double) Math.Round(dblResult,iPlaces);
+			return Math.Round(dblResult,iPlaces);
 		}
 
 		/// <summary>Get a double from two bytes of fixed point, within a byte array</summary>

@@ -50,7 +50,7 @@ namespace AlraLio.BCP.Utility {
 				swapped[i] = (uint)(b[0] << 24) |
 							 (uint)(b[1] << 16) |
 							 (uint)(b[2] << 8) |
-							 (uint)(b[3]);
+							 b[3];
 
 			}
 			return swapped;
@@ -65,7 +65,7 @@ namespace AlraLio.BCP.Utility {
 				uint UI = (uint)(b[0] << 24) |
 					(uint)(b[1] << 16) |
 					(uint)(b[2] << 8) |
-					(uint)(b[3]);
+					b[3];
 				var floatPtr = (float*)(&UI);
 				swapped[i] = (*floatPtr);
 			} // end for each float
