@@ -44,7 +44,6 @@ namespace AlraLio.BCP.Utility {
 				// For now only handle a single precision case.
 				throw new System.ArgumentException("Unsupported number of bytes specified for result");
 			}
-			byte[] bytes;
 			
 			float fFloatInt = fValue / fBitWeight;
 			
@@ -52,8 +51,7 @@ namespace AlraLio.BCP.Utility {
 				throw new ArgumentOutOfRangeException("fValue","Value generated is to large for resultant type");
 			}
 			
-			bytes = ByteFormatter.GetBytes(Convert.ToUInt16(fFloatInt));
-			return bytes;
+			return ByteFormatter.GetBytes(Convert.ToUInt16(fFloatInt));
 		}
 
 		/// <summary>
@@ -104,8 +102,7 @@ namespace AlraLio.BCP.Utility {
 			ulong ll2 = Convert.ToUInt64(l2);
 			ulong ll1 = Convert.ToUInt64(l1);
 
-			ulong result =  (ll2 | (ll1 << 32));
-			return result;
+			return ll2 | (ll1 << 32);
 		}
 
 
