@@ -46,22 +46,22 @@ namespace AlraLio.BCP {
 				return null;
       
 			// Find out how many bytes make up the payload
-			byte[] ui = new byte[4];    
-			ReadBuffer(ui.Length, 0, ui);
-			uint payloadLength = SwapBytes.Swap(ByteFormatter.GetUInt(ui));
+			byte[] buffer = new byte[4];    
+			ReadBuffer(buffer.Length, 0, buffer);
+			uint payloadLength = SwapBytes.Swap(ByteFormatter.GetUInt(buffer));
 			if ( payloadLength > int.MaxValue )
 				return null;
 			
 			// read the payload into a byte array
-			ui = ReadPayload((int)payloadLength);
-			if ( ui == null )
+			buffer = ReadPayload((int)payloadLength);
+			if ( buffer == null )
 				return null;
 			
 			// Check the end byte
 			if ( m_stream.ReadByte() != BCPPacket.END_BYTE)
 				return null;
 				
-			return new BCPPacket(ui);
+			return new BCPPacket(buffer);
 		}
 
 		private byte[] ReadPayload(int iLength) {
